@@ -210,8 +210,8 @@ public class CardController : MonoBehaviour
 
     /// <summary>
     /// Swaps the first two blocks of 13, then moves the two lowest ranks of each block to the top.
-    /// Example: 1 becomes 14, then 14 % 13 == 1, so 14 + 13 - 1 = 26; 5 becomes 18, then 18 - 2 =
-    /// 16.
+    /// Example: 1 becomes 14, then 14 % 13 == 1, so 14 + 11 = 25; 2 becomes 15, then 26; 5 becomes
+    /// 18, then 18 - 2 = 16.
     /// </summary>
     public int GetCardByType()
     {
@@ -237,7 +237,7 @@ public class CardController : MonoBehaviour
 
             if (_value % 13 == 1 || _value % 13 == 2)
             {
-                _value = _value + 13 - _value % 13;
+                _value = _value + 11;
             }
             else
             {
@@ -249,15 +249,15 @@ public class CardController : MonoBehaviour
     }
 
     /// <summary>
-    /// Rank with 0, 1 and 2 of each block of 13 moved above the rest: 13 gives 12, 14 gives 13, 15
-    /// gives 14, while 16 gives 3.
+    /// Rank with 0, 1 and 2 of each block of 13 moved above the rest: 12 gives 12, 13 gives 13, 14
+    /// gives 14, 15 gives 15, while 16 gives 3.
     /// </summary>
     public int GetCardByValue()
     {
         int _value = _cardValue % 13;
         if (_value == 0 || _value == 1 || _value == 2)
         {
-            return _value + 12;
+            return _value + 13;
         }
         else
         {

@@ -50,9 +50,8 @@ public class CenterCardPlaying : MonoBehaviour
     [ContextMenu("SortCard")]
     void SortListCardPlay()
     {
-        // Only one oldest group is removed per call, so the pile stays at three only when each add
-        // sorts once.
-        if (ListCardPlay.Count > 3)
+        // Removes the oldest groups until three are left, also when an add's sort was cut short.
+        while (ListCardPlay.Count > 3)
         {
             Destroy(ListCardPlay[0]);
             ListCardPlay.Remove(ListCardPlay[0]);

@@ -60,6 +60,7 @@ public class ChatInGameController : MonoBehaviour
 
     public void FormChatSelect()
     {
+        ListTextForm.SetActive(true);
     }
 
     public void ChatEmojiAction(int idEmotion)

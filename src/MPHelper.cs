@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class MPHelper
+{
+    public static void DebugLog(string msg)
+    {
+        Debug.Log(msg);
+    }
+}
