@@ -31,8 +31,6 @@ public class CardController : MonoBehaviour
         RectTransform _objFromTransform = this.gameObject.GetComponent<RectTransform>();
         _objFromTransform.sizeDelta = size;
 
-        RectTransform _objToTransform = OnhandCard.GetComponent<RectTransform>();
-
         // From and to are the same transform, so this tween only resets any running TweenTransform
         // rather than moving the card.
         TweenTransform _tw = TweenTransform.Begin(this.gameObject, _AnimationTime,
@@ -57,7 +55,6 @@ public class CardController : MonoBehaviour
         MPHelper.DebugLog("pos1: " + this.gameObject.transform.position);
         MPHelper.DebugLog("pos2: " + _oriPos);
         RectTransform _objFromTransform = this.gameObject.GetComponent<RectTransform>();
-        RectTransform _objToTransform = OnhandCard.GetComponent<RectTransform>();
         _objFromTransform.sizeDelta = size;
 
 
@@ -78,7 +75,7 @@ public class CardController : MonoBehaviour
         EventDelegate.Add(_twPosition.onFinished, FinishDrawCard);
     }
 
-    IEnumerator FinishDrawCardGetPoker()
+    IEnumerator FlipDrawnCard()
     {
         // Waits one more animation length after landing before flipping, so the flip starts after
         // the card settles.
@@ -86,23 +83,23 @@ public class CardController : MonoBehaviour
         if (_cardValue > 0)
         {
             Vector3 _localRotation = this.gameObject.transform.localEulerAngles;
-            // Turning to 60 degrees first hides the face swap; FinishFlipCardCard swaps the sprite
+            // Turning to 60 degrees first hides the face swap; FinishFlipCard swaps the sprite
             // and turns back to 0.
             TweenRotation _twRotation = TweenRotation.Begin(this.gameObject, 0.2f, Quaternion.Euler(
                 new Vector3(_localRotation.x, 60, _localRotation.z)));
             _twRotation.onFinished.Clear();
-            EventDelegate.Add(_twRotation.onFinished, FinishFlipCardCard);
+            EventDelegate.Add(_twRotation.onFinished, FinishFlipCard);
         }
     }
 
     void FinishDrawCard()
     {
-        StartCoroutine(FinishDrawCardGetPoker());
+        StartCoroutine(FlipDrawnCard());
         // SetParent keeps world position by default, so the card stays where the tween left it.
         this.gameObject.transform.SetParent(_OnhandCard.transform);
     }
 
-    void FinishFlipCardCard()
+    void FinishFlipCard()
     {
         // Face-down cards (value 0 or -1) keep their back sprite and are not turned back.
         if (_cardValue > 0)
@@ -149,13 +146,13 @@ public class CardController : MonoBehaviour
         TweenRotation _twRotation = TweenRotation.Begin(this.gameObject, 0.2f, Quaternion.Euler(
             new Vector3(_localRotation.x, 60, _localRotation.z)));
         _twRotation.onFinished.Clear();
-        EventDelegate.Add(_twRotation.onFinished, FinishFlipCardCard);
+        EventDelegate.Add(_twRotation.onFinished, FinishFlipCard);
     }
 
     public void DrawForcusCard()
     {
-        Outline _ourline = this.gameObject.GetComponent<Outline>();
-        _ourline.enabled = true;
+        Outline _outline = this.gameObject.GetComponent<Outline>();
+        _outline.enabled = true;
     }
 
     public void selectCard()
@@ -169,16 +166,16 @@ public class CardController : MonoBehaviour
             RectTransform _oldPos = this.gameObject.GetComponent<RectTransform>();
             this.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(
                 _oldPos.localPosition.x, _oldPos.localPosition.y + 15, _oldPos.localPosition.z);
-            Outline _ourline = this.gameObject.GetComponent<Outline>();
-            _ourline.enabled = true;
+            Outline _outline = this.gameObject.GetComponent<Outline>();
+            _outline.enabled = true;
         }
         else
         {
             RectTransform _oldPos = this.gameObject.GetComponent<RectTransform>();
             this.gameObject.GetComponent<RectTransform>().localPosition = new Vector3(
                 _oldPos.localPosition.x, _oldPos.localPosition.y - 15, _oldPos.localPosition.z);
-            Outline _ourline = this.gameObject.GetComponent<Outline>();
-            _ourline.enabled = false;
+            Outline _outline = this.gameObject.GetComponent<Outline>();
+            _outline.enabled = false;
         }
     }
 
@@ -186,10 +183,10 @@ public class CardController : MonoBehaviour
     {
         TweenPosition _twPosition = TweenPosition.Begin(this.gameObject, 0.15f, _newPos);
         _twPosition.onFinished.Clear();
-        EventDelegate.Add(_twPosition.onFinished, FinishDrawCard2);
+        EventDelegate.Add(_twPosition.onFinished, FinishResortCard);
     }
 
-    IEnumerator FinishDrawCard3()
+    IEnumerator FlipResortedCard()
     {
         yield return new WaitForSeconds(0.1f);
         if (_cardValue > 0)
@@ -199,13 +196,13 @@ public class CardController : MonoBehaviour
             TweenRotation _twRotation = TweenRotation.Begin(this.gameObject, 0.1f, Quaternion.Euler(
                 new Vector3(0, 90, 0)));
             _twRotation.onFinished.Clear();
-            EventDelegate.Add(_twRotation.onFinished, FinishFlipCardCard);
+            EventDelegate.Add(_twRotation.onFinished, FinishFlipCard);
         }
     }
 
-    void FinishDrawCard2()
+    void FinishResortCard()
     {
-        StartCoroutine(FinishDrawCard3());
+        StartCoroutine(FlipResortedCard());
     }
 
     /// <summary>
