@@ -85,7 +85,7 @@ public class CenterCardPlaying : MonoBehaviour
         ListCardPlay.Clear();
     }
 
-    IEnumerator RemoveCardTLMN2()
+    IEnumerator RemoveCardTLMNDelayed()
     {
         // The one-second delay lets the last play stay visible before the pile is cleared.
         yield return new
@@ -100,6 +100,6 @@ public class CenterCardPlaying : MonoBehaviour
 
     public void RemoveCardTLMN()
     {
-        StartCoroutine(RemoveCardTLMN2());
+        StartCoroutine(RemoveCardTLMNDelayed());
     }
 }

@@ -85,10 +85,10 @@ public class ChatInGameController : MonoBehaviour
         go.transform.localScale = new Vector3(1, 1, 1);
         // Scrolling waits 0.1 s so the layout can take in the new item first; value 0 is the
         // bottom of the scroll range.
-        StartCoroutine(UpdateScroolBarChat());
+        StartCoroutine(UpdateScrollBarChat());
     }
 
-    IEnumerator UpdateScroolBarChat()
+    IEnumerator UpdateScrollBarChat()
     {
         yield return new WaitForSeconds(0.1f);
         _scrollChat.value = 0f;
